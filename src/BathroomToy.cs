@@ -23,9 +23,11 @@ public class BathroomToy : MonoBehaviour , IBeginDragHandler {
     }
     private void Update() {
             if (isInBathTub) {
-                _yPosition = _thisTransform.position.y;
-                // The offset is added to the current y every frame rather than to a fixed base, so
-                // the drift builds up over time instead of swinging around one height.
+                // The toy bobs around the height at which it was put in; a height that differs from
+                // the last bob is a new placement.
+                if (_thisTransform.position.y != _newYPosition) {
+                    _yPosition = _thisTransform.position.y;
+                }
                 _newYPosition = _yPosition + amplitude * Mathf.Sin(speed * Time.time);
                 _thisTransform.position = new Vector3(_thisTransform.position.x, _newYPosition, _thisTransform.position.z);
             }

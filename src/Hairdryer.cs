@@ -9,10 +9,13 @@ public class Hairdryer : MonoBehaviour, IChangeSprite
 
     private SpriteRenderer _blowingAirRenderer;
 
+    private Vector3 _ownScale;
+
     private void Awake()
     {
         _thisAnimator = GetComponentInChildren<Animator>();
         _blowingAirRenderer = transform.GetChild(0).GetComponent<SpriteRenderer>();
+        _ownScale = transform.localScale;
         // The dryer starts switched off.
         TurnOnHairdryer(false);
     }
@@ -25,13 +28,13 @@ public class Hairdryer : MonoBehaviour, IChangeSprite
     public void ChangeSpriteUpdate(Fuzzy fuzzy, bool wasDropped)
     {
         TurnOnHairdryer(true);
-        // The x scale is flipped every time the fuzzy last moved left; nothing here flips it back.
+        // The x scale is the negated own one while the fuzzy last moved left, and the own one otherwise.
+        Vector3 newScale = _ownScale;
         if (fuzzy.LastUsedFuzzyDirection == DragAndMoveFuzzy.MovingDirection.Left)
         {
-            Vector3 newScale = transform.localScale;
             newScale.x *= -1;
-            transform.localScale = newScale;
         }
+        transform.localScale = newScale;
     }
 
     public void ChangeSpriteOnRemove()

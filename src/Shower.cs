@@ -82,10 +82,11 @@ public class Shower : MonoBehaviour, IFuzzyInteractiveObject
 
     private void Awake()
     {
-        // The newer duplicate's object is destroyed, but Instance is still set to it below.
+        // A newer duplicate's object is destroyed and Instance stays as it is.
         if (Instance != null && Instance != this)
         {
             Destroy(this.gameObject);
+            return;
         }
         Instance = this;
     }
