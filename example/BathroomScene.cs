@@ -93,9 +93,10 @@ public static class BathroomScene
 
         if (_fuzzy == null)
         {
+            Sprite normalSprite = Art("Fuzzy");
             _fuzzy = Make("Fuzzy", null, 2, -2);
-            Add<SpriteRenderer>(_fuzzy).sprite = Art("Fuzzy");
-            Add<Fuzzy>(_fuzzy, "_normalSprite", _fuzzy.GetComponent<SpriteRenderer>().sprite, "_inBathSprite", Art("FuzzyInBath"));
+            Add<SpriteRenderer>(_fuzzy).sprite = normalSprite;
+            Add<Fuzzy>(_fuzzy, "_normalSprite", normalSprite, "_inBathSprite", Art("FuzzyInBath"));
             Add<DragAndMoveFuzzy>(_fuzzy);
         }
     }

@@ -49,14 +49,13 @@ public static class Program
         {
             case "click":
                 GameObject clicked = Hit(words[1]);
-                PointerEventData click = new PointerEventData { position = Find(words[1]).transform.position };
+                PointerEventData click = new PointerEventData();
                 Send<IPointerDownHandler>(clicked, handler => handler.OnPointerDown(click));
                 Send<IPointerClickHandler>(clicked, handler => handler.OnPointerClick(click));
                 break;
             case "drag":
-                GameObject dragged = Find(words[1]);
-                _drag = new PointerEventData { pointerDrag = dragged, position = dragged.transform.position };
-                Send<IBeginDragHandler>(dragged, handler => handler.OnBeginDrag(_drag));
+                _drag = new PointerEventData { pointerDrag = Hit(words[1]) };
+                Send<IBeginDragHandler>(_drag.pointerDrag, handler => handler.OnBeginDrag(_drag));
                 break;
             case "move":
                 PointerEventData move = Dragging();
