@@ -6,9 +6,9 @@ using UnityEngine;
 /// </summary>
 public static class BathroomScene
 {
-    public const float FillSeconds = 4f;
-    public const float WaterSpot = 0.2f;
-    public const float SoapFallSeconds = 1f;
+    private const float FillSeconds = 4f;
+    private const float WaterSpot = 0.2f;
+    private const float SoapFallSeconds = 1f;
 
     private static GameObject _fuzzy;
 
