@@ -101,6 +101,12 @@ public class DragToChangeCurtain : MonoBehaviour, IEndDragHandler, IBeginDragHan
         _pivotPoint = transform.position.x ;
     }
 
+    private void OnDestroy() {
+        // GameController outlives the scene, so its events must not keep this curtain.
+        GameController.Instance.changeObjectCollidersEvent -= EnableCanDrag;
+        GameController.Instance.draggingFuzzyEvent -= FuzzyIsDragged;
+    }
+
     private float GetProcentageForThisCurtain() {
         float value = 0;
         switch (_thisTypeOfCurtain) {

@@ -45,6 +45,11 @@ public class Fuzzy : MonoBehaviour
 
     public void RemoveFuzzyFromBath()
     {
+        // A bath left behind by a reload gives way to the one of the same kind in the new scene.
+        if (_currentInteractiveObject is Object bath && bath == null)
+        {
+            _currentInteractiveObject = FindObjectOfType(bath.GetType()) as IFuzzyInteractiveObject;
+        }
         if (_currentInteractiveObject != null)
         {
             _currentInteractiveObject.RemoveFuzzyFromObject();

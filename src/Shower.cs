@@ -137,6 +137,8 @@ public class Shower : MonoBehaviour, IFuzzyInteractiveObject
         // A normalized time of 1 jumps to the full frame and 0 to the empty frame, so no fill is
         // replayed on load.
         _waterInsideBathTubAnimator.Play("FillingWithWater",0,_isBathTubeFullOfWater ? 1 :0);
+        // No end event comes from the jump, so the water takes drops only if the tub is loaded full.
+        _waterInsideBathTubCollider.enabled = _isBathTubeFullOfWater;
         IsBathTubGettingFilledWithWater(_isBathTubeFullOfWater);
     }
 
@@ -146,6 +148,12 @@ public class Shower : MonoBehaviour, IFuzzyInteractiveObject
         _bathAudioSource.loop = true;
         _showerheadAudioSource.clip = _showerheadSound;
         _showerheadAudioSource.loop = true;
+        // The sounds follow the conditions loaded above, so a reload keeps them playing.
+        if (_isShowerheadWaterRunning)
+        {
+            _showerheadAudioSource.Play();
+        }
+        UpdateBathSound();
     }
 
     private void UpdateAllWaterForTheShower()
@@ -159,6 +167,8 @@ public class Shower : MonoBehaviour, IFuzzyInteractiveObject
         else if (_isShowerheadWaterRunning && !_isBathTubPlugedIn)
         {
             ShowWaterRunningOutOfBathTub(true);
+            // Without the plug the tub does not fill on.
+            PauseFillingWaterIntoBathTub();
         }
         else if (_isBathTubPlugedIn || !_isShowerheadWaterRunning)
         {
@@ -372,6 +382,11 @@ public class Shower : MonoBehaviour, IFuzzyInteractiveObject
     }
     public void PlaceBathTubToy(GameObject go)
     {
+        // Only the bath toy is placed; anything else dropped on the water goes back as usual.
+        if (go.GetComponent<BathroomToy>() == null)
+        {
+            return;
+        }
         MovableObject mo = go.GetComponent<MovableObject>();
         // Keeps the toy from being deselected, so it stays in the tub after the drop.
         mo.shouldIgnoreDeselect = true;
@@ -387,7 +402,6 @@ public class Shower : MonoBehaviour, IFuzzyInteractiveObject
         }
         Vector3 newPos = new Vector3(x, -1.5f, 0);
         mo.PlaceObjectAtPosition(newPos);
-        // The dropped object must have a BathroomToy, or this line throws.
         go.GetComponent<BathroomToy>().isInBathTub = true;
     }
 }

@@ -57,6 +57,11 @@ public class SquareWindow : MonoBehaviour
         _thisRoom = GameObject.FindGameObjectWithTag("Room").GetComponent<Room>();
     }
 
+    private void OnDestroy()
+    {
+        GameController.Instance.changeObjectCollidersEvent -= EnableCollider;
+    }
+
     private void Update()
     {
         UpdateWeatherBackground();

@@ -18,6 +18,10 @@ public class WaterInsideBathtubeTriggers : MonoBehaviour {
         GameController.Instance.changeObjectCollidersEvent += EnableCollider;
     }
 
+    private void OnDestroy() {
+        GameController.Instance.changeObjectCollidersEvent -= EnableCollider;
+    }
+
     /// <summary>
     /// Trigger event , called from the animator from the filling water animation
     /// Called at the beginning of the filling water animation(empty tub animation)

@@ -91,6 +91,8 @@ public class BathroomTests
         Animate("EndOfAnimation");
         Assert.False(Takes("InsideWater"));
         Assert.False(Condition(Shower.ShowerConditions.WaterInBathTub));
+        Do("click Showerhead", "click Plug", "wait 0.5", "click Plug", "wait 4.1");
+        Assert.InRange(Part<Animator>("InsideWater").normalizedTime, 0.12f, 0.13f);
     }
 
     [Fact]
@@ -224,6 +226,9 @@ public class BathroomTests
         Assert.Equal("TowelInUse", Part<SpriteRenderer>("Towel").sprite.name);
         Do("drop");
         Assert.Equal(5f, Position("Towel").x);
+        FillTub();
+        Assert.DoesNotContain("error", Do("drag Towel", "move -4 -1 InsideWater", "drop InsideWater"));
+        Assert.Equal(5f, Position("Towel").x);
     }
 
     [Fact]
@@ -257,6 +262,7 @@ public class BathroomTests
         Assert.True(Shown("ShowerheadWater"));
         Assert.True(Shown("SoapBubbles"));
         Assert.Equal(1, Part<Animator>("InsideWater").normalizedTime);
+        Assert.True(Takes("InsideWater"));
         Assert.Equal(0.33f, Part<MeshRenderer>("Window").material.mainTextureOffset.y);
         Assert.Equal(0.6, ScaleX("RightCurtain"), 3);
         Assert.True(Condition(Shower.ShowerConditions.HasFuzzyInBathTub));

@@ -15,10 +15,14 @@ namespace UnityEngine
 
         public static void Destroy(Object obj)
         {
+            if (obj is MonoBehaviour script && script.awoken && !script.destroyed)
+            {
+                Engine.Call(script, "OnDestroy");
+            }
             obj.destroyed = true;
             if (obj is GameObject go)
             {
-                go.components.ForEach(c => c.destroyed = true);
+                go.components.ForEach(Destroy);
                 foreach (Transform child in go.transform.children)
                 {
                     Destroy(child.gameObject);
@@ -30,6 +34,8 @@ namespace UnityEngine
         {
             (target as GameObject ?? ((Component)target).gameObject).keptOnLoad = true;
         }
+
+        public static Object FindObjectOfType(System.Type type) => Component.all.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c));
 
         private static bool IsNull(Object obj) => obj is null || obj.destroyed;
 
