@@ -383,7 +383,8 @@ public class Shower : MonoBehaviour, IFuzzyInteractiveObject
     public void PlaceBathTubToy(GameObject go)
     {
         // Only the bath toy is placed; anything else dropped on the water goes back as usual.
-        if (go.GetComponent<BathroomToy>() == null)
+        BathroomToy toy = go.GetComponent<BathroomToy>();
+        if (toy == null)
         {
             return;
         }
@@ -402,6 +403,6 @@ public class Shower : MonoBehaviour, IFuzzyInteractiveObject
         }
         Vector3 newPos = new Vector3(x, -1.5f, 0);
         mo.PlaceObjectAtPosition(newPos);
-        go.GetComponent<BathroomToy>().isInBathTub = true;
+        toy.isInBathTub = true;
     }
 }
