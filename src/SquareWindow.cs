@@ -84,8 +84,8 @@ public class SquareWindow : MonoBehaviour
     private void InitColliders()
     {
         // Child order is fixed: child 0 is the right collider and child 1 is the left one.
-        _rightCollider = transform.gameObject.transform.GetChild(0).GetComponent<BoxCollider2D>();
-        _leftCollider = transform.gameObject.transform.GetChild(1).GetComponent<BoxCollider2D>();
+        _rightCollider = transform.GetChild(0).GetComponent<BoxCollider2D>();
+        _leftCollider = transform.GetChild(1).GetComponent<BoxCollider2D>();
     }
     private void UpdateWeatherBackground()
     {
